@@ -116,6 +116,14 @@ namespace TorraNex.Tests
         }
 
         [Fact]
+        public void Dispose_LibereLeComposant()
+        {
+            ctrl.Dispose();
+            Assert.True(composant.IsDisposed);
+            new USERCTRL().Dispose();
+        }
+
+        [Fact]
         public void Tab_PasseAuChampSuivantPuisAFaire()
         {
             composant.ActiveControl = composant.Nom;

@@ -65,6 +65,8 @@ namespace TorraNex
 
         protected virtual void Dispose(Boolean disposing)
         {
+            if (disposing && oxUserCtrl != null)
+                oxUserCtrl.Dispose();
         }
 
         public void Dispose()
