@@ -48,14 +48,14 @@ int PeekMessage(MSG *msg, void *hWnd, unsigned min, unsigned max, unsigned remov
     MonoClass *q = mono_object_get_class(queue), *x11 = swf("XplatUIX11");
     int n = *(int *)mono_object_unbox(call(q, "get_Count", 0, queue, NULL)), found = 0, i;
     int size = mono_class_value_size(swf("XEvent"), NULL);
-    char events[n + 1][size];
+    void *events[n + 1][size / sizeof(void *)];
     void *post, *w;
     mono_field_static_get_value(mono_class_vtable(mono_domain_get(), x11), mono_class_get_field_from_name(x11, "PostAtom"), &post);
     for (i = 0; i < n; i++)
         memcpy(events[i], mono_object_unbox(call(q, "Dequeue", 0, queue, NULL)), size);
     for (i = 0; i < n; i++)
     {
-        void **e = (void **)events[i]; /* type, serial, send_event, display, window, message_type, format, ptr1..ptr5 */
+        void **e = events[i]; /* type, serial, send_event, display, window, message_type, format, ptr1..ptr5 */
         int hit = !found && *(int *)e == 33 && e[5] == post && (unsigned)(size_t)e[8] >= min && (unsigned)(size_t)e[8] <= max;
         for (w = e[7]; hit && w && w != hWnd; w = GetParent(w));
         if (hit && w)
