@@ -22,10 +22,10 @@ namespace TorraNex
         protected override bool ProcessKeyPreview(ref System.Windows.Forms.Message m)
         {
             KeyEventArgs args = null;
-            if (((m.Msg != 0x102) && (m.Msg != 0x106)) && (m.Msg != 0x286))
+            if (m.Msg != 0x102 && m.Msg != 0x106 && m.Msg != 0x286)
             {
-                args = new KeyEventArgs(((Keys)((int)((long)m.WParam))) | Control.ModifierKeys);
-                if ((m.Msg == 0x100) || (m.Msg == 0x104))
+                args = new KeyEventArgs((Keys)(int)(long)m.WParam | Control.ModifierKeys);
+                if (m.Msg == 0x100 || m.Msg == 0x104)
                 {
                     if (this.TrappedKeyDown(args))
                     {
