@@ -19,12 +19,11 @@ namespace TorraNex
 
         [DllImport("user32.dll", CharSet=CharSet.Auto)]
         private static extern bool PeekMessage([In, Out] ref MSG msg, HandleRef hwnd, int msgMin, int msgMax, int remove);
-        protected override bool ProcessKeyPreview(ref System.Windows.Forms.Message m)
+        protected override bool ProcessKeyPreview(ref Message m)
         {
-            KeyEventArgs args = null;
             if (m.Msg != 0x102 && m.Msg != 0x106 && m.Msg != 0x286)
             {
-                args = new KeyEventArgs((Keys)(int)(long)m.WParam | Control.ModifierKeys);
+                KeyEventArgs args = new KeyEventArgs((Keys)(int)(long)m.WParam | Control.ModifierKeys);
                 if (m.Msg == 0x100 || m.Msg == 0x104)
                 {
                     if (this.TrappedKeyDown(args))
